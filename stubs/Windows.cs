@@ -78,20 +78,20 @@ namespace UC.Common.Windows.Extensions
             foreach (var method in type.GetMethods(Members).Where(m => m.IsDefined(typeof(BrandableMethodAttribute))))
             {
                 var parameters = method.GetParameters();
-                var args = new object[parameters.Length];
-                for (var i = 0; i < parameters.Length; i++)
-                {
-                    if (!Brand.Values.TryGetValue(parameters[i].GetCustomAttribute<BrandableAttribute>().BrandKey, out args[i])) break;
-                    var elementType = parameters[i].ParameterType.GetElementType();
-                    if (args[i] is string[] names && elementType != null && elementType.IsEnum)
-                    {
-                        var values = Array.CreateInstance(elementType, names.Length);
-                        for (var n = 0; n < names.Length; n++) values.SetValue(Enum.Parse(elementType, names[n]), n);
-                        args[i] = values;
-                    }
-                }
-                if (args.All(a => a != null)) method.Invoke(control, args);
+                var keys = parameters.Select(p => p.GetCustomAttribute<BrandableAttribute>().BrandKey).ToArray();
+                if (!keys.All(Brand.Values.ContainsKey)) continue;
+                method.Invoke(control, parameters.Select((p, i) => ToParameterType(Brand.Values[keys[i]], p.ParameterType)).ToArray());
             }
+        }
+
+        // A brand holds string arrays where a parameter asks for an array of enum values.
+        private static object ToParameterType(object value, Type parameterType)
+        {
+            var elementType = parameterType.GetElementType();
+            if (!(value is string[] names) || elementType == null || !elementType.IsEnum) return value;
+            var values = Array.CreateInstance(elementType, names.Length);
+            for (var n = 0; n < names.Length; n++) values.SetValue(Enum.Parse(elementType, names[n]), n);
+            return values;
         }
     }
 }
