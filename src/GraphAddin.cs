@@ -40,12 +40,11 @@ namespace Addin.Graph
             // settings never leaves two devices registered or the hook handler attached twice.
             await UnloadDevice();
 
-            var cfgPublishOnACall = cfg.PublishOnACall;
             // The hook handler is attached only when publishing is on; UnloadDevice always
             // detaches it, so the next Load starts from no subscription.
-            if (cfgPublishOnACall) _addinHost.Event += AddinHostOnEvent;
+            if (cfg.PublishOnACall) _addinHost.Event += AddinHostOnEvent;
 
-            if (cfg.FetchAvailability || cfg.AllowCalls || cfgPublishOnACall)
+            if (cfg.FetchAvailability || cfg.AllowCalls || cfg.PublishOnACall)
             {
                 Analyst.Current.TrackEvent("Addin.Graph");
 
