@@ -15,7 +15,7 @@ using UC.Common.Storage;
 
 namespace Addin.Graph
 {
-    [AddinDescription(nameof(GraphAddin), Description="Addin for Teams (Graph)")]
+    [AddinDescription(nameof(GraphAddin), Description = AddinDescription)]
     public class GraphAddin : AddinBase
     {
         private const string AddinDescription = "Addin for Teams (Graph)";
