@@ -16,16 +16,16 @@ namespace Addin.Graph
 {
     [BrandableProperty("Font", "ConfigPaneFont", Ordinal = 0)]
     [BrandableField("Font", "ConfigPaneSubHeaderFont", "headingLabel", Ordinal = 1)]
-    [BrandableField("BackColorChecked", "GeneralCheckboxSliderBackgroundColor", "checkBox1", "checkBox2", "pubOnACallCheckBox")]
+    [BrandableField("BackColorChecked", "GeneralCheckboxSliderBackgroundColor", "useForPresenceCheckBox", "allowCallsCheckBox", "pubOnACallCheckBox")]
     public class ConfigControl : WindowsAddinConfigControl
     {
         private System.ComponentModel.IContainer components;
         private TableLayoutPanel tableLayoutPanel2;
         private TableLayoutPanel tableLayoutPanel3;
-        private NewCheckBox checkBox1;
+        private NewCheckBox useForPresenceCheckBox;
         private Label headingLabel;
-        private Label label1;
-        private NewCheckBox checkBox2;
+        private Label allowCallsLabel;
+        private NewCheckBox allowCallsCheckBox;
         private NewCheckBox pubOnACallCheckBox;
         private FlowLayoutPanel useForPresFlowLayoutPanel;
         private Label useForPresenceLabel;
@@ -53,9 +53,9 @@ namespace Addin.Graph
             // included, are hidden, while their saved values still round-trip through SaveConfig
             // and LoadConfig.
             pubStatFlowLayoutPanel.Visible = pubOnACallCheckBox.Visible = !callingOnly;
-            useForPresFlowLayoutPanel.Visible = checkBox1.Visible = !callingOnly;
+            useForPresFlowLayoutPanel.Visible = useForPresenceCheckBox.Visible = !callingOnly;
             // The calls row is hidden when branding excludes the Teams device type.
-            label1.Visible = checkBox2.Visible = !exclude.Contains(DeviceType.MICROSOFT_TEAMS);
+            allowCallsLabel.Visible = allowCallsCheckBox.Visible = !exclude.Contains(DeviceType.MICROSOFT_TEAMS);
         }
 
         public ConfigControl(GraphAddin addin)
@@ -73,8 +73,8 @@ namespace Addin.Graph
         {
             var cfg = new Configuration
             {
-                FetchAvailability = checkBox1.Checked,
-                AllowCalls = checkBox2.Checked,
+                FetchAvailability = useForPresenceCheckBox.Checked,
+                AllowCalls = allowCallsCheckBox.Checked,
                 PublishOnACall = pubOnACallCheckBox.Checked
             };
 
@@ -86,8 +86,8 @@ namespace Addin.Graph
             // LoadConfig is the reverse of SaveConfig and must keep the same checkbox-to-flag
             // pairing, or the switches would swap on reload.
             var cfg = Configuration.Load(config);
-            checkBox1.Checked = cfg.FetchAvailability;
-            checkBox2.Checked = cfg.AllowCalls;
+            useForPresenceCheckBox.Checked = cfg.FetchAvailability;
+            allowCallsCheckBox.Checked = cfg.AllowCalls;
             pubOnACallCheckBox.Checked = cfg.PublishOnACall;
         }
 
@@ -104,9 +104,9 @@ namespace Addin.Graph
         {
             this.tableLayoutPanel2 = new TableLayoutPanel();
             this.tableLayoutPanel3 = new TableLayoutPanel();
-            this.checkBox1 = new NewCheckBox();
-            this.checkBox2 = new NewCheckBox();
-            this.label1 = new Label();
+            this.useForPresenceCheckBox = new NewCheckBox();
+            this.allowCallsCheckBox = new NewCheckBox();
+            this.allowCallsLabel = new Label();
             this.pubOnACallCheckBox = new NewCheckBox();
             this.useForPresFlowLayoutPanel = new FlowLayoutPanel();
             this.useForPresenceLabel = new Label();
@@ -150,9 +150,9 @@ namespace Addin.Graph
             this.tableLayoutPanel3.ColumnCount = 2;
             this.tableLayoutPanel3.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             this.tableLayoutPanel3.ColumnStyles.Add(new ColumnStyle());
-            this.tableLayoutPanel3.Controls.Add(this.checkBox1, 1, 0);
-            this.tableLayoutPanel3.Controls.Add(this.checkBox2, 1, 1);
-            this.tableLayoutPanel3.Controls.Add(this.label1, 0, 1);
+            this.tableLayoutPanel3.Controls.Add(this.useForPresenceCheckBox, 1, 0);
+            this.tableLayoutPanel3.Controls.Add(this.allowCallsCheckBox, 1, 1);
+            this.tableLayoutPanel3.Controls.Add(this.allowCallsLabel, 0, 1);
             this.tableLayoutPanel3.Controls.Add(this.pubOnACallCheckBox, 1, 2);
             this.tableLayoutPanel3.Controls.Add(this.useForPresFlowLayoutPanel, 0, 0);
             this.tableLayoutPanel3.Controls.Add(this.pubStatFlowLayoutPanel, 0, 2);
@@ -166,36 +166,36 @@ namespace Addin.Graph
             this.tableLayoutPanel3.Size = new Size(403, 63);
             this.tableLayoutPanel3.TabIndex = 0;
             // 
-            // checkBox1
+            // useForPresenceCheckBox
             // 
-            this.checkBox1.Anchor = AnchorStyles.Right;
-            this.checkBox1.CheckAlign = ContentAlignment.MiddleRight;
-            this.checkBox1.Location = new Point(388, 3);
-            this.checkBox1.Margin = new Padding(0);
-            this.checkBox1.Name = "checkBox1";
-            this.checkBox1.TabIndex = 0;
-            this.checkBox1.UseVisualStyleBackColor = true;
+            this.useForPresenceCheckBox.Anchor = AnchorStyles.Right;
+            this.useForPresenceCheckBox.CheckAlign = ContentAlignment.MiddleRight;
+            this.useForPresenceCheckBox.Location = new Point(388, 3);
+            this.useForPresenceCheckBox.Margin = new Padding(0);
+            this.useForPresenceCheckBox.Name = "useForPresenceCheckBox";
+            this.useForPresenceCheckBox.TabIndex = 0;
+            this.useForPresenceCheckBox.UseVisualStyleBackColor = true;
             // 
-            // checkBox2
+            // allowCallsCheckBox
             // 
-            this.checkBox2.Anchor = AnchorStyles.Right;
-            this.checkBox2.CheckAlign = ContentAlignment.MiddleRight;
-            this.checkBox2.Location = new Point(388, 24);
-            this.checkBox2.Margin = new Padding(0);
-            this.checkBox2.Name = "checkBox2";
-            this.checkBox2.TabIndex = 14;
-            this.checkBox2.UseVisualStyleBackColor = true;
+            this.allowCallsCheckBox.Anchor = AnchorStyles.Right;
+            this.allowCallsCheckBox.CheckAlign = ContentAlignment.MiddleRight;
+            this.allowCallsCheckBox.Location = new Point(388, 24);
+            this.allowCallsCheckBox.Margin = new Padding(0);
+            this.allowCallsCheckBox.Name = "allowCallsCheckBox";
+            this.allowCallsCheckBox.TabIndex = 14;
+            this.allowCallsCheckBox.UseVisualStyleBackColor = true;
             // 
-            // label1
+            // allowCallsLabel
             // 
-            this.label1.Anchor = AnchorStyles.Left;
-            this.label1.AutoSize = true;
-            this.label1.Location = new Point(10, 25);
-            this.label1.Margin = new Padding(10, 4, 10, 4);
-            this.label1.Name = "label1";
-            this.label1.Size = new Size(112, 13);
-            this.label1.TabIndex = 13;
-            this.label1.Text = "Allow calls to be made";
+            this.allowCallsLabel.Anchor = AnchorStyles.Left;
+            this.allowCallsLabel.AutoSize = true;
+            this.allowCallsLabel.Location = new Point(10, 25);
+            this.allowCallsLabel.Margin = new Padding(10, 4, 10, 4);
+            this.allowCallsLabel.Name = "allowCallsLabel";
+            this.allowCallsLabel.Size = new Size(112, 13);
+            this.allowCallsLabel.TabIndex = 13;
+            this.allowCallsLabel.Text = "Allow calls to be made";
             // 
             // pubOnACallCheckBox
             // 

@@ -31,8 +31,8 @@ namespace Addin.Graph.Tests
             var pane = _addin.CreateConfigControl();
             pane.LoadConfig(new Configuration { FetchAvailability = true, AllowCalls = false, PublishOnACall = false }.Save());
             var publishBox = Find<CheckBox>((Control)pane, "pubOnACallCheckBox");
-            Assert.True(Find<CheckBox>((Control)pane, "checkBox1").Checked);
-            Assert.False(Find<CheckBox>((Control)pane, "checkBox2").Checked);
+            Assert.True(Find<CheckBox>((Control)pane, "useForPresenceCheckBox").Checked);
+            Assert.False(Find<CheckBox>((Control)pane, "allowCallsCheckBox").Checked);
             Assert.False(publishBox.Checked);
 
             publishBox.Checked = true;
@@ -75,18 +75,18 @@ namespace Addin.Graph.Tests
                 using (var form = new Form())
                 {
                     var pane = ShowPane(form, false, true, "MICROSOFT_TEAMS");
-                    AssertVisible(pane, false, "betaLabel1", "betaLabel2", "useForPresFlowLayoutPanel", "checkBox1",
-                        "pubStatFlowLayoutPanel", "pubOnACallCheckBox", "label1", "checkBox2");
+                    AssertVisible(pane, false, "betaLabel1", "betaLabel2", "useForPresFlowLayoutPanel", "useForPresenceCheckBox",
+                        "pubStatFlowLayoutPanel", "pubOnACallCheckBox", "allowCallsLabel", "allowCallsCheckBox");
                     AssertVisible(pane, true, "headingLabel");
                     Assert.Equal(subHeaderFont, Find<Label>(pane, "headingLabel").Font);
                     Assert.Equal(paneFont, pane.Font);
-                    Assert.Equal(Color.Crimson, Find<NewCheckBox>(pane, "checkBox1").BackColorChecked);
+                    Assert.Equal(Color.Crimson, Find<NewCheckBox>(pane, "useForPresenceCheckBox").BackColorChecked);
                 }
                 using (var form = new Form())
                 {
                     var pane = ShowPane(form, false, false);
                     AssertVisible(pane, false, "betaLabel1", "betaLabel2");
-                    AssertVisible(pane, true, "useForPresenceLabel", "checkBox1", "publishStatLabel", "pubOnACallCheckBox", "label1", "checkBox2");
+                    AssertVisible(pane, true, "useForPresenceLabel", "useForPresenceCheckBox", "publishStatLabel", "pubOnACallCheckBox", "allowCallsLabel", "allowCallsCheckBox");
                 }
             }
             finally
